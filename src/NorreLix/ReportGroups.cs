@@ -17,16 +17,18 @@ namespace NorreLix
             _Definition = Definition;
             _Groups = new List<List<InterfaceReportColumnData>>();
             ReportColumn GroupCol = Definition.Columns.GroupColumn;
+            List<object> GroupValues = new List<object>();
             foreach (InterfaceReportColumnData Row in Rows)
             {
-                object Value = GroupValue(GroupCol, Row);
-                List<InterfaceReportColumnData> Group = Groups.Find(G => Equals(GroupValue(GroupCol, G[0]), Value));
-                if (Group == null)
+                object Value = GroupCol == null ? null : Row.DataForName(GroupCol.DataName);
+                int Index = GroupValues.FindIndex(V => Equals(V, Value));
+                if (Index < 0)
                 {
-                    Group = new List<InterfaceReportColumnData>();
-                    Groups.Add(Group);
+                    Index = GroupValues.Count;
+                    GroupValues.Add(Value);
+                    Groups.Add(new List<InterfaceReportColumnData>());
                 }
-                Group.Add(Row);
+                Groups[Index].Add(Row);
             }
         }
 
@@ -40,12 +42,6 @@ namespace NorreLix
         {
             get { return _Groups; }
             set { _Groups = value; }
-        }
-
-        private static object GroupValue(ReportColumn GroupCol, InterfaceReportColumnData Row)
-        {
-            if (GroupCol == null) return null;
-            return Row.DataForName(GroupCol.DataName);
         }
     }
 }
