@@ -40,6 +40,10 @@ namespace PelviMex_Reporting_Library.Tests
             Definition.Columns.Columns[1].Source = "Regions";
             Assert.Equal(new string[] { "Region", "Customer", "Amount" }, Widths(Definition).ColumnTitles);
 
+            // A null total leaves its own column empty; the next total stays in its column.
+            Definition.Columns.Columns[1].DataKind = ReportColumn.T_DATA_KIND.FINANCIAL;
+            Assert.Equal(new string[] { "North", null, "T7" }, Widths(Definition).CollapsedTotalValues(new TestRow("North", "Ann", 5), new List<decimal?> { null, 7 }));
+
             // With no group column nothing is displayed.
             Definition.Columns.Columns[0].GroupBy = false;
             Assert.Empty(Widths(Definition).Columns);

@@ -110,10 +110,10 @@ namespace NorreLix
                             if (Value != null)
                             {
                                 Result[ResultIndex] = ColumnData.VisualRepresentationOfTotal(Col.Column.DataName, Col.Column.DataKind, Totals[TotalIndex].Value);
-                                TotalIndex++;
-                                ResultIndex++;
                             }
+                            TotalIndex++;
                         }
+                        ResultIndex++;
                     }
                 }
                 else
