@@ -45,9 +45,12 @@ namespace NorreLix
             DataPrinter DP = new DataPrinter();
             DP.ShowFooter = true;
             ReportRenderer RP = new ReportRenderer(DP, Report);
+            C1PdfDocument ExportDoc = null;
+            Metafile MF = null;
+            Graphics gxx = null;
             try
             {
-                C1PdfDocument ExportDoc = new C1PdfDocument(PaperKind.A4, Landscape);
+                ExportDoc = new C1PdfDocument(PaperKind.A4, Landscape);
                 ExportDoc.FontType = FontTypeEnum.Embedded;
                 // Sizes are in hundredths of an inch. A4 is 8.27 x 11.69 in, so 827 x 1169,
                 // swapped for landscape.
@@ -69,8 +72,8 @@ namespace NorreLix
                 Rectangle PageMargins = new Rectangle(50, 50, PageX - 100, PageY - 100);
                 // This first metafile is only a drawing surface for measuring column widths and
                 // initialising the printer. It is disposed before any page is drawn.
-                Metafile MF = MetaFile(PageX, PageY);
-                Graphics gxx = System.Drawing.Graphics.FromImage(MF);
+                MF = MetaFile(PageX, PageY);
+                gxx = System.Drawing.Graphics.FromImage(MF);
                 DataPrinter.DeviceContext DC = new DataPrinter.DeviceContext();
                 DC.MarginBounds = PageMargins;
                 DC.PageBounds = Page;
@@ -111,11 +114,16 @@ namespace NorreLix
                 }
 
                 ExportDoc.Save(FileName);
-                ExportDoc.Dispose();
             }
             catch (Exception ex)
             {
                 Result = false;
+            }
+            finally
+            {
+                if (gxx != null) gxx.Dispose();
+                if (MF != null) MF.Dispose();
+                if (ExportDoc != null) ExportDoc.Dispose();
             }
 
             return Result;
