@@ -22,13 +22,13 @@ namespace NorreLix
         private static Metafile MetaFile(int Width, int Height)
         {
             Bitmap DummyBitmap = new Bitmap(100, 100);
-            Graphics gfx1 = Graphics.FromImage(DummyBitmap);
-            IntPtr hdc = gfx1.GetHdc();
+            Graphics DummyGraphics = Graphics.FromImage(DummyBitmap);
+            IntPtr hdc = DummyGraphics.GetHdc();
 
             Metafile Result = new Metafile(hdc, new RectangleF(0, 0, Width, Height), MetafileFrameUnit.Pixel, EmfType.EmfPlusOnly);
 
-            gfx1.ReleaseHdc(hdc);
-            gfx1.Dispose();
+            DummyGraphics.ReleaseHdc(hdc);
+            DummyGraphics.Dispose();
             DummyBitmap.Dispose();
 
             return Result;
@@ -47,7 +47,7 @@ namespace NorreLix
             ReportRenderer RP = new ReportRenderer(DP, Report);
             C1PdfDocument ExportDoc = null;
             Metafile MF = null;
-            Graphics gxx = null;
+            Graphics PageGraphics = null;
             try
             {
                 ExportDoc = new C1PdfDocument(PaperKind.A4, Landscape);
@@ -73,19 +73,19 @@ namespace NorreLix
                 // This first metafile is only a drawing surface for measuring column widths and
                 // initialising the printer. It is disposed before any page is drawn.
                 MF = MetaFile(PageX, PageY);
-                gxx = System.Drawing.Graphics.FromImage(MF);
+                PageGraphics = Graphics.FromImage(MF);
                 DataPrinter.DeviceContext DC = new DataPrinter.DeviceContext();
                 DC.MarginBounds = PageMargins;
                 DC.PageBounds = Page;
-                DC.g = gxx;
+                DC.g = PageGraphics;
                 float TotalWidthOfColumns = RP.ColRenderers.SetColWidths(DC);
                 
 
                 // Clear rect then print it to the file
-                gxx.Clear(Color.White);
-                int NumRows = DP.Initialise(DC, RP.Options, RP, TotalWidthOfColumns);
+                PageGraphics.Clear(Color.White);
+                DP.Initialise(DC, RP.Options, RP, TotalWidthOfColumns);
                 DP.ResetPrintPage(DC);
-                gxx.Dispose();
+                PageGraphics.Dispose();
                 MF.Dispose();
                 bool PageNotAdded = true;
 
@@ -96,15 +96,15 @@ namespace NorreLix
                     if (!PageNotAdded) ExportDoc.Pages.Add();
 
                     MF = MetaFile(PageX, PageY);
-                    gxx = System.Drawing.Graphics.FromImage(MF);
-                    gxx.Clear(Color.White);      // This clear causes generated PDF page to be white, not transparent
-                    DC.g = gxx;
+                    PageGraphics = Graphics.FromImage(MF);
+                    PageGraphics.Clear(Color.White);      // This clear causes generated PDF page to be white, not transparent
+                    DC.g = PageGraphics;
                     // PrintPage reports whether more pages follow. The loop always emits at least
                     // one page.
                     bool More = DP.PrintPage(DC);
                     DC.g = null;
                     ExportDoc.ImageQuality = ImageQualityEnum.High;
-                    gxx.Dispose();
+                    PageGraphics.Dispose();
                     // Converts hundredths of an inch to points, e.g. 827 / 100 * 72 = 595.44 and
                     // 1169 / 100 * 72 = 841.68.
                     ExportDoc.DrawImage(MF, new RectangleF(0, 0, (PageX / 100.0f) * 72.0f, (PageY / 100.0f) * 72.0f));    // Annoyingly, C1Pdf thinks that the metafile measurements are in poinst (1/72 of an inch)
@@ -115,13 +115,13 @@ namespace NorreLix
 
                 ExportDoc.Save(FileName);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Result = false;
             }
             finally
             {
-                if (gxx != null) gxx.Dispose();
+                if (PageGraphics != null) PageGraphics.Dispose();
                 if (MF != null) MF.Dispose();
                 if (ExportDoc != null) ExportDoc.Dispose();
             }
