@@ -78,8 +78,7 @@ namespace NorreLix
         {
             get
             {
-                ReportColumn Result = ColumnWithDataName(PrimaryFilterDataName);
-                return Result;
+                return ColumnWithDataName(PrimaryFilterDataName);
             }
         }
 
@@ -98,8 +97,7 @@ namespace NorreLix
         {
             get
             {
-                ReportColumn Result = ColumnWithDataName(SecondaryFilterDataName);
-                return Result;
+                return ColumnWithDataName(SecondaryFilterDataName);
             }
         }
 
@@ -118,8 +116,7 @@ namespace NorreLix
         {
             get
             {
-                ReportColumn Result = ColumnWithDataName(TertiaryFilterDataName);
-                return Result;
+                return ColumnWithDataName(TertiaryFilterDataName);
             }
         }
 
@@ -234,9 +231,9 @@ namespace NorreLix
         /// </summary>
         public void Save(CSimpleXmlElement Element)
         {
-            CSimpleXmlElement XmlPrimaryFilter = Element.AddChildElement("PrimaryFilter", PrimaryFilterDataName);
-            CSimpleXmlElement XmlPrimaryFilter2 = Element.AddChildElement("PrimaryFilter2", SecondaryFilterDataName);
-            CSimpleXmlElement XmlPrimaryFilter3 = Element.AddChildElement("PrimaryFilter3", TertiaryFilterDataName);
+            Element.AddChildElement("PrimaryFilter", PrimaryFilterDataName);
+            Element.AddChildElement("PrimaryFilter2", SecondaryFilterDataName);
+            Element.AddChildElement("PrimaryFilter3", TertiaryFilterDataName);
             foreach (ReportColumn Col in Columns)
             {
                 CSimpleXmlElement XmlCol = Element.AddChildElement("Column");
