@@ -205,7 +205,7 @@ namespace NorreLix
                 {
                     totalWidthOfColumns += Columns[i].Width;
                 }
-                return (float)(totalWidthOfColumns / denominator);
+                return totalWidthOfColumns / denominator;
 
             }
         }
@@ -244,8 +244,6 @@ namespace NorreLix
         public float SetColWidths(DataPrinter.DeviceContext DC)
         {
             // Ensure that the full report width is fully occupied by the columns
-            int ReportWidth = DC.MarginBounds.Width;
-
             double OccupiedWidth = 0;
             foreach (ColumnWidth Col in Columns)
             {
